@@ -15,23 +15,23 @@ namespace System.Windows
         static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         // The XAML behind /Assembly;component/Path.xaml, or null when that assembly is not loaded.
-        internal static XDocument ReadXaml(Uri uri)
+        static XDocument ReadXaml(Uri uri, out Assembly assembly)
         {
             var path = uri.OriginalString.Split('?')[0].TrimStart('/').Split(";component/");
-            var assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == path[0]);
+            assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == path[0]);
             using var stream = assembly?.GetManifestResourceStream(path[1]);
             return stream == null ? null : XDocument.Load(stream);
         }
 
         internal static Type XamlClass(Uri uri)
         {
-            var root = ReadXaml(uri)?.Root;
-            return root == null ? null : Type.GetType((string)root.Attribute(X + "Class") + ", " + uri.OriginalString.Split(';')[0].TrimStart('/'));
+            var root = ReadXaml(uri, out var assembly)?.Root;
+            return root == null ? null : assembly.GetType((string)root.Attribute(X + "Class"));
         }
 
         public static void LoadComponent(object component, Uri resourceLocator)
         {
-            var root = ReadXaml(resourceLocator).Root;
+            var root = ReadXaml(resourceLocator, out _).Root;
             Fill(component, root, component, (FrameworkElement)component);
         }
 
