@@ -250,6 +250,8 @@ namespace CareTestSequence
             if (NavigationService.CanGoBack)
             {
                 LayoutRoot.Visibility = Visibility.Collapsed;
+                // Cancelled, so the key does not go back a second time after this GoBack.
+                e.Cancel = true;
                 NavigationService.GoBack();
             }
 
