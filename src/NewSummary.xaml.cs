@@ -31,41 +31,24 @@ namespace CareTestSequence
 
             caretests = new List<string>();
 
-            String test1 = "Lcd White";
-            String test2 = "Vibra";
-            String test3 = "Keypad LED";
-            String test4 = "Audio Loopback";
-            String test5 = "Camera";
-            String test6 = "Keypad";
-            String test7 = "Dtmf";
-            String test8 = "Touch";
-            String test9 = "Headset";
-            String test10 = "Als";
-            String test11 = "Speaker";
-            String test12 = "Proximity";
-            String test13 = "Magnetometer";
-            String test14 = "Power Source";
-            String test15 = "Accelerometer";
-
-
             // Each name row is 34 high, and each ellipse takes 24 plus 5 above and 5 below, also
             // 34, so the rows line up. Adding, removing or reordering a name needs the same change
             // to the ellipses.
-            caretests.Add(test1);
-            caretests.Add(test2);
-            caretests.Add(test3);
-            caretests.Add(test4);
-            caretests.Add(test5);
-            caretests.Add(test6);
-            caretests.Add(test7);
-            caretests.Add(test8);
-            caretests.Add(test9);
-            caretests.Add(test10);
-            caretests.Add(test11);
-            caretests.Add(test12);
-            caretests.Add(test13);
-            caretests.Add(test14);
-            caretests.Add(test15);
+            caretests.Add("Lcd White");
+            caretests.Add("Vibra");
+            caretests.Add("Keypad LED");
+            caretests.Add("Audio Loopback");
+            caretests.Add("Camera");
+            caretests.Add("Keypad");
+            caretests.Add("Dtmf");
+            caretests.Add("Touch");
+            caretests.Add("Headset");
+            caretests.Add("Als");
+            caretests.Add("Speaker");
+            caretests.Add("Proximity");
+            caretests.Add("Magnetometer");
+            caretests.Add("Power Source");
+            caretests.Add("Accelerometer");
             
 
             MainListBox.ItemsSource = caretests; 
