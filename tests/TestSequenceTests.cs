@@ -1,5 +1,5 @@
 /*
- * The five jobs, each typed from the start into the device stand-in as a technician would, and the
+ * A technician's five uses of the app, each typed from the start into the device stand-in, and the
  * rules they rest on.
  */
 using System;
@@ -10,14 +10,14 @@ using System.Windows.Controls;
 using CareTestSequence;
 using Xunit;
 
-public class JobTests
+public class TestSequenceTests
 {
     static readonly string[] Tests = { "LCD", "Vibra", "LedKeypad", "AudioLoopback", "Camera", "HardwareButtons", "Dtmf", "Touch", "Headset", "Als", "Speaker", "Proximity", "Magnetometer", "PowerSource", "Accelerometer" };
     static readonly string[] Ellipses = { "LCD", "VIBRA", "KEYPAD_LED", "AUDIO_LOOPBACK", "CAMERA", "KEYPAD", "DTMF", "TOUCH", "HEADSET", "ALS", "SPEAKER", "PROXIMITY", "MAGNETOMETER", "POWER_SOURCE", "ACCELEROMETER" };
     const string Summary = "== /CareTestSequence;component/NewSummary.xaml";
 
     // The shared state as the phone starts the app.
-    public JobTests()
+    public TestSequenceTests()
     {
         ProdTestData.currentTest = 0;
         ProdTestData.nTestResults = 0;
